@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class IconProperties : MonoBehaviour {
+	
+	public int Cost;
+	public int Reward;
+	public Control controlScript;
+	public bool Active;
+
+	public int id;
+
+	// Use this for initialization
+	void Start () {
+		Active = true;
+		TextMesh text = (TextMesh) gameObject.GetComponentInChildren(typeof(TextMesh));
+		text.text = "§" + Cost.ToString();
+		
+		clickSound = (ClickSound) GameObject.FindGameObjectWithTag ("Control").GetComponent (typeof (ClickSound));
+	}
+	
+	private ClickSound clickSound;
+	
+	void OnMouseUpAsButton () {
+		GameObject playButton = GameObject.Find ("PlayButton");
+		
+		int temp = controlScript.MyMoney;
+		// Money may go down to exactly zero; Active stops the same icon from being bought twice.
+		if (temp - Cost >= 0 && Active) {
+			controlScript.SelectedToys.Push(id);
+			
+			playButton.renderer.enabled = true;
+			
+			int t = 0;
+			for (int i = 0; i < controlScript.ShopToys.length; i++) {
+				t = (int) controlScript.ShopToys[i];
+				if (t == id)
+					controlScript.ShopToys[i] = 10001;
+			}
+			
+			controlScript.MyMoney -= Cost;
+			Instantiate (Resources.Load("Icon_Tick", typeof(GameObject)), transform.position, transform.rotation);
+			
+			
+			Active = false;
+			clickSound.Click ();
+		}
+	}
+}
