@@ -137,9 +137,9 @@ public class GravityBeam2 : MonoBehaviour {
 	public void CreateJoint () {
 		joint = (FixedJoint) gameObject.AddComponent (typeof (FixedJoint));
 		joint.connectedBody = catchedObject.rigidbody;
-		// Break force scales with mass, so heavier toys need a larger pull before they drop.
-		// breakTorque is never applied.
+		// Break force and torque scale with mass, so heavier toys need a larger pull before they drop.
 		joint.breakForce = breakForce * catchedObject.rigidbody.mass;
+		joint.breakTorque = breakTorque * catchedObject.rigidbody.mass;
 	}
 	
 	/// <summary>

@@ -78,12 +78,11 @@ public class MovementTest : MonoBehaviour {
 			
 			moveDirection += transform.TransformDirection( new Vector3(h, 0, v) ) * airSpeed * Time.deltaTime;
 			
-			// Only values under 0.1 trigger the slow-down, so pressing left (negative h) also
-			// slows sideways drift.
-			if (h < 0.1f)
+			// Drift slows down only on an axis that has no input.
+			if (Mathf.Abs (h) < 0.1f)
 				moveDirection.x = Mathf.Lerp (moveDirection.x, 0, airDeaccel * Time.deltaTime);
 			
-			if (v < 0.1f)
+			if (Mathf.Abs (v) < 0.1f)
 				moveDirection.z = Mathf.Lerp (moveDirection.z, 0, airDeaccel * Time.deltaTime);
 			
 			// Caps the whole speed, vertical part included, at airSpeed while in the air.
