@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using static Play;
 
 // Plays one round through the engine stand-in: each step sets what the player holds, runs frames and
 // prints what the game's code did. It asserts nothing.
@@ -25,7 +26,7 @@ Input.SetAxis ("Vertical", 1);
 Run (10);
 Input.SetAxis ("Vertical", 0);
 Say ("Walked forward to " + player.position);
-Press ("Jump", 1);
+Press ("Jump");
 float top = 0;
 for (int i = 0; i < 60; i++) {
 	Run (1);
@@ -36,9 +37,9 @@ Say ("Jumped " + top.ToString ("0.00") + " high and landed at " + player.positio
 Run (60);
 Transform toy = GameObject.Find ("Toy1").transform;
 LineRenderer line = GameObject.Find ("Gun").GetComponent<LineRenderer> ();
-Press ("Fire1", 1);
+Press ("Fire1");
 Say ("Fire1 at Toy1: beam on " + line.enabled + " from " + line.GetPosition (0) + " to " + line.GetPosition (1));
-Press ("Jump", 1);
+Press ("Jump");
 Input.SetButton ("Jump", true);
 Run (4);
 Say ("Jump pressed twice: thrusting up with the toy, jetpack particles " + player.GetComponentInChildren (typeof (ParticleSystem)).GetComponent<ParticleSystem> ().particleCount + ", player at " + player.position + ", toy at " + toy.position);
@@ -57,7 +58,7 @@ Run (1);
 Input.SetAxis ("Vertical", 1);
 Run (20);
 Input.SetAxis ("Vertical", 0);
-Press ("Fire1", 1);
+Press ("Fire1");
 Say ("Flew forward and dropped it at " + toy.position + ", on Toy2 at " + GameObject.Find ("Toy2").transform.position);
 
 // Nothing in the game's code calls Check; a button of the scene would.
@@ -77,25 +78,5 @@ Run (1);
 Say ("GameOver: " + GameObject.Find ("Text").GetComponent<GUIText> ().text + " Control gone: " + !control);
 Run (250);
 Say ("5 s later " + Application.loadedLevelName + " loads");
-
-static void Run (int frames) {
-	for (int i = 0; i < frames; i++)
-		Engine.Frame ();
-}
-
-static void Press (string button, int frames) {
-	Input.SetButton (button, true);
-	Run (frames);
-	Input.SetButton (button, false);
-	Run (1);
-}
-
-static void Click (float x, float y) {
-	Input.mousePosition = new Vector3 (x, y, 0);
-	Input.SetMouseButton (0, true);
-	Run (1);
-	Input.SetMouseButton (0, false);
-	Run (1);
-}
 
 static void Say (string line) => Console.WriteLine (line);

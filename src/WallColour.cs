@@ -17,7 +17,8 @@ public class WallColour : MonoBehaviour
         if (!(time <= 0))
         {
             time -= Time.deltaTime;
-            if (!(time >= 0))
+            // The flash ends once time reaches zero, as the check above takes it to have ended.
+            if (!(time > 0))
                 GetComponent<Renderer>().material.color = Color.white;
         }
     }
