@@ -91,12 +91,13 @@ public class HeightChecker : MonoBehaviour {
 	}
 	
 	public void OnTriggerExit (Collider col) {
-		// Only leaving the remembered toy restarts the descent; other colliders leaving are
-		// ignored.
+		// Only leaving the remembered toy restarts the descent and the countdown; other colliders
+		// leaving are ignored.
 		if (found) {
 			if (col.gameObject == topToy) {
 				moving = true;
 				found = false;
+				foundTimer = 0;
 			}
 		}
 	}

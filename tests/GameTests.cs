@@ -138,7 +138,7 @@ public class GameTests {
 	}
 	
 	[Fact]
-	public void BeamDropsOnJointBreakAndCatchesNothingBehindANonToy () {
+	public void BeamDropsOnJointBreakAndCatchesNothingOutOfReachOrBehindANonToy () {
 		Load ("Level");
 		LineRenderer line = Find<LineRenderer> ("Gun");
 		Press ("Fire1");
@@ -147,6 +147,10 @@ public class GameTests {
 		Assert.False (line.enabled);
 		Assert.Null (Find<FixedJoint> ("Gun"));
 		
+		Find<GravityBeam2> ("Gun").maxCatchingDistance = 2;
+		Press ("Fire1");
+		Assert.False (line.enabled);
+		Find<GravityBeam2> ("Gun").maxCatchingDistance = 1000;
 		Levels.Make ("Crate", new Vector3 (0, 0.5f, -6), null, typeof (BoxCollider));
 		Press ("Fire1");
 		Assert.False (line.enabled);
@@ -163,7 +167,9 @@ public class GameTests {
 		Assert.InRange (height, 2, 2.1f);
 		Assert.Equal ("4", checker.guiCountdown.text);
 		Assert.True (checker.GetComponent<AudioSource> ().isPlaying);
-		Run (200);
+		Click (400, 300);
+		Assert.Equal (Vector3.zero, GameObject.Find ("Toy2").GetComponent<Rigidbody> ().velocity);
+		Run (198);
 		int money = (int) System.Math.Floor (height * 1.5f);
 		Assert.StartsWith ("You got " + money + " §!", Find<GUIText> ("Payout").text);
 		Assert.Equal (10 + money, control.MyMoney);
@@ -182,6 +188,22 @@ public class GameTests {
 		Run (150);
 		Assert.Equal ("Init", Application.loadedLevelName);
 		Assert.Equal (10 + money, control.MyMoney);
+	}
+	
+	[Fact]
+	public void PlatformSinksOnWhenTheTopToyLeaves () {
+		Load ("Level");
+		Transform toy = GameObject.Find ("Toy1").transform;
+		toy.position = new Vector3 (0, 1.5f, 0);
+		HeightChecker checker = Find<HeightChecker> ("Platform");
+		checker.Check ();
+		Run (160);
+		toy.position = new Vector3 (5, 0.5f, 0);
+		Run (260);
+		Assert.Null (Find<GUIText> ("Payout").text);
+		Run (100);
+		Assert.InRange (checker.transform.position.y, 1, 1.1f);
+		Assert.StartsWith ("You got 1 §!", Find<GUIText> ("Payout").text);
 	}
 	
 	[Fact]
