@@ -42,7 +42,7 @@ Say ("Fire1 at Toy1: beam on " + line.enabled + " from " + line.GetPosition (0) 
 Press ("Jump");
 Input.SetButton ("Jump", true);
 Run (4);
-Say ("Jump pressed twice: thrusting up with the toy, jetpack particles " + player.GetComponentInChildren (typeof (ParticleSystem)).GetComponent<ParticleSystem> ().particleCount + ", player at " + player.position + ", toy at " + toy.position);
+Say ("Jump pressed twice: thrusting up with the toy, jetpack particles " + ((ParticleSystem) player.GetComponentInChildren (typeof (ParticleSystem))).particleCount + ", player at " + player.position + ", toy at " + toy.position);
 Input.SetButton ("Jump", false);
 Input.SetButton ("Fire2", true);
 Input.SetAxis ("Mouse X", 1);

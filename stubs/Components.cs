@@ -10,7 +10,7 @@ namespace UnityEngine {
 		public static bool Raycast (Ray ray, out RaycastHit hit) {
 			hit = default;
 			float best = float.MaxValue;
-			foreach (var c in Engine.scene.SelectMany (g => g.components).OfType<BoxCollider> ()) {
+			foreach (var c in Engine.Live<BoxCollider> ()) {
 				var (lo, hi) = c.Bounds ();
 				float near = 0, far = best;
 				var n = Vector3.zero;

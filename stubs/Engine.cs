@@ -43,7 +43,7 @@ namespace UnityEngine {
 			r.until = Time.time + (r.e.Current is WaitForSeconds w ? w.seconds : 0);
 			return true;
 		}
-		static List<T> Live<T> () => scene.SelectMany (g => g.components).OfType<T> ().ToList ();
+		internal static List<T> Live<T> () => scene.SelectMany (g => g.components).OfType<T> ().ToList ();
 		static void Each (string name) { foreach (var b in Live<MonoBehaviour> ()) if (b.enabled && b.started && !b.destroyed) Call (b, name); }
 		internal static object Call (MonoBehaviour b, string name, object value = null) {
 			var m = b.GetType ().GetMethod (name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
