@@ -71,9 +71,10 @@ public class GravityBeam2 : MonoBehaviour {
 			}
 			// Continue moving caught object
 			if (Input.GetButtonUp ("Fire2")) {
-				// When Fire2 is released a new joint is made and position is freed again, so the
-				// toy follows the beam once more.
-				CreateJoint();
+				// When Fire2 is released the joint its press took is made again and position is freed,
+				// so the toy follows the beam once more.
+				if (!joint)
+					CreateJoint();
 				catchedObject.rigidbody.constraints = RigidbodyConstraints.FreezeRotation;
 			}
 		}

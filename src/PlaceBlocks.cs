@@ -41,8 +41,7 @@ public class PlaceBlocks : MonoBehaviour {
 				pos.x = ((pos.x >= 0)?1:-1) * Mathf.Round (Mathf.Abs (pos.x));
 				pos.y = ((pos.y >= 0)?1:-1) * Mathf.Round (Mathf.Abs (pos.y));
 				pos.z = ((pos.z >= 0)?1:-1) * Mathf.Round (Mathf.Abs (pos.z));
-				// Instantiated with an all-zero quaternion, not Quaternion.identity.
-				Instantiate (cube, pos, new Quaternion());
+				Instantiate (cube, pos, Quaternion.identity);
 			}
 		}
 	}
