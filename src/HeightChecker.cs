@@ -39,18 +39,16 @@ public class HeightChecker : MonoBehaviour {
 		if (!win) {
 		// Move the platform down
 		if (moving) {
-			float yValue = -speed;
 			Vector3 v = rigidbody.velocity;
-			v.y = yValue;
+			v.y = -speed;
 			rigidbody.velocity = v;
 			
 			// Below y = -1 the platform stops and nothing more is counted.
 			if (transform.position.y < -1)
 				moving = false;
 		} else {
-			int yValue = 0;
 			Vector3 v = rigidbody.velocity;
-			v.y = yValue;
+			v.y = 0;
 			rigidbody.velocity = v;
 		}
 		

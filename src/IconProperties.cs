@@ -23,17 +23,14 @@ public class IconProperties : MonoBehaviour {
 	void OnMouseUpAsButton () {
 		GameObject playButton = GameObject.Find ("PlayButton");
 		
-		int temp = controlScript.MyMoney;
 		// Money may go down to exactly zero; Active stops the same icon from being bought twice.
-		if (temp - Cost >= 0 && Active) {
+		if (controlScript.MyMoney - Cost >= 0 && Active) {
 			controlScript.SelectedToys.Push(id);
 			
 			playButton.renderer.enabled = true;
 			
-			int t = 0;
 			for (int i = 0; i < controlScript.ShopToys.length; i++) {
-				t = (int) controlScript.ShopToys[i];
-				if (t == id)
+				if ((int) controlScript.ShopToys[i] == id)
 					controlScript.ShopToys[i] = 10001;
 			}
 			
