@@ -56,18 +56,12 @@ public class GuiGame : MonoBehaviour {
 		
 		controlScript.MyMoney += money;
 		
-		// pixelInset is a struct, so each field is copied out, changed and assigned back, which
-		// sizes the backdrop to the text rect.
+		// pixelInset is a struct, so it is copied out, changed and assigned back, which sizes the
+		// backdrop to the text rect.
 		Rect inset = back.pixelInset;
 		inset.width = r.width;
-		back.pixelInset = inset;
-		inset = back.pixelInset;
 		inset.height = r.height;
-		back.pixelInset = inset;
-		inset = back.pixelInset;
 		inset.x = -r.width/2;
-		back.pixelInset = inset;
-		inset = back.pixelInset;
 		inset.y = -r.height/2;
 		back.pixelInset = inset;
 		back.enabled = true;
