@@ -9,7 +9,7 @@ public class gameovertext : MonoBehaviour
     {
         GetComponent<GUIText>().text = "You've run out of money!";
         // Destroys the object named Control; if none exists, Find returns null.
-        UnityEngine.Object.Destroy(GameObject.Find("Control"));
+        Destroy(GameObject.Find("Control"));
         // The message stays up five seconds before the title loads.
         yield return new WaitForSeconds(5);
         Application.LoadLevel("TITLE");

@@ -9,7 +9,7 @@ public class victorytext : MonoBehaviour
     {
         GetComponent<GUIText>().text = "You've cleared all the toys!";
         // Destroys the object named Control; if none exists, Find returns null.
-        UnityEngine.Object.Destroy(GameObject.Find("Control"));
+        Destroy(GameObject.Find("Control"));
         // The message stays up five seconds before the title loads.
         yield return new WaitForSeconds(5);
         Application.LoadLevel("TITLE");
