@@ -12,8 +12,4 @@ public class SoundDB : MonoBehaviour
         // The integer Range excludes its max, so any index is valid; an empty array throws.
         return sounds [UnityEngine.Random.Range(0, sounds.Length)];
     }
-
-    public virtual void Main()
-    {
-    }
 }

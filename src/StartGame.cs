@@ -10,8 +10,4 @@ public class StartGame : MonoBehaviour
         // Runs only when press and release land on this collider.
         Application.LoadLevel("Init");
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -29,8 +29,4 @@ public class WallColour : MonoBehaviour
         GetComponent<Renderer>().material.color = Color.red;
         time = t;
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -14,8 +14,4 @@ public class gameovertext : MonoBehaviour
         yield return new WaitForSeconds(5);
         Application.LoadLevel("TITLE");
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -14,8 +14,4 @@ public class victorytext : MonoBehaviour
         yield return new WaitForSeconds(5);
         Application.LoadLevel("TITLE");
     }
-
-    public virtual void Main()
-    {
-    }
 }
